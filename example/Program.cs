@@ -6,7 +6,7 @@ Build();
 void Hit(GameObject shot, GameObject other) {
     shot.SendMessage("OnTriggerEnter", other.GetComponent<BoxCollider>());
     var body = shot.GetComponent<Rigidbody>();
-    Debug.Log($"arrow into {other.name}: parent {shot.transform.parent?.gameObject.name}, {(body ? "gravity " + body.useGravity : "Rigidbody removed")}; archer power {archer.Power}, alive {archer.alive}");
+    Debug.Log($"arrow into {other.name}: parent {shot.transform.parent?.gameObject.name ?? "none"}, {(body ? "gravity " + body.useGravity : "Rigidbody removed")}; archer power {archer.Power}, alive {archer.alive}");
 }
 
 for (var z = -30; z < 0; z += 25) {

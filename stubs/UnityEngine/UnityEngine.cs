@@ -130,7 +130,7 @@ public class Collider : Component {
 public class BoxCollider : Collider {
 }
 
-// Parameters only: a trigger stays set until it is reset.
+// A trigger stays set until it is reset.
 public class Animator : Behaviour {
     private Dictionary<string, bool> parameters = new();
 
