@@ -91,6 +91,7 @@ public class ArcherEnemyController : MonoBehaviour {
         else if (distance > alertRange) {
             alert = false;
             animator.SetBool("Alert", false);
+            CancelInvoke("Shoot");
         }
         if (alert == true) {
             transform.LookAt(target);

@@ -40,7 +40,8 @@ public class JobTests {
         Walk(-16);
         Assert.False(archer.animator.GetBool("Alert"));
         Walk(-5);
-        Assert.Equal((true, 15f), (archer.alert, archer.alertRange));
+        Run(9);
+        Assert.Equal((true, 15f, 1), (archer.alert, archer.alertRange, Arrows().Length));
     }
 
     [Fact]

@@ -95,6 +95,7 @@ public class MonoBehaviour : Behaviour {
     internal List<(string method, float time, float repeatRate)> invokes = new();
 
     public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
+    public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
 
     public void InvokeRepeating(string methodName, float time, float repeatRate) {
         invokes.Add((methodName, Time.time + time, repeatRate));
@@ -130,7 +131,6 @@ public class Collider : Component {
 public class BoxCollider : Collider {
 }
 
-// A trigger stays set until it is reset.
 public class Animator : Behaviour {
     private Dictionary<string, bool> parameters = new();
 
@@ -175,18 +175,16 @@ public static class Engine {
             behaviour.started = true;
             Call(behaviour, "Start");
         }
-        foreach (var behaviour in behaviours.Where(b => b && b.enabled)) {
+        foreach (var behaviour in behaviours.Where(b => b.enabled)) {
             Call(behaviour, "Update");
         }
         foreach (var behaviour in behaviours) {
             foreach (var invoke in behaviour.invokes.Where(i => i.time <= Time.time).ToList()) {
-                if (behaviour) {
-                    behaviour.invokes.Remove(invoke);
-                    if (invoke.repeatRate > 0) {
-                        behaviour.invokes.Add((invoke.method, invoke.time + invoke.repeatRate, invoke.repeatRate));
-                    }
-                    Call(behaviour, invoke.method);
+                behaviour.invokes.Remove(invoke);
+                if (invoke.repeatRate > 0) {
+                    behaviour.invokes.Add((invoke.method, invoke.time + invoke.repeatRate, invoke.repeatRate));
                 }
+                Call(behaviour, invoke.method);
             }
         }
     }
