@@ -69,7 +69,7 @@ public class ArcherEnemyController : MonoBehaviour {
     public void disableAnimator()
     {
         animator.enabled = false;
-        gameObject.transform.gameObject.AddComponent<Rigidbody>();
+        gameObject.AddComponent<Rigidbody>();
         GetComponent<Rigidbody>().mass = 100f;
         GetComponent<Rigidbody>().useGravity = true;
     }
@@ -100,7 +100,7 @@ public class ArcherEnemyController : MonoBehaviour {
     private void Shoot() {
     if (alive) {
         animator.SetTrigger("Shoot");
-        GameObject arrowsC = Instantiate(arrows) as GameObject;
+        GameObject arrowsC = Instantiate(arrows);
         arrowsC.transform.position = ejectionPoint.position;
         arrowsC.transform.LookAt(target);
         // The arrow was just aimed at the target, so the impulse of 25 goes toward it.
