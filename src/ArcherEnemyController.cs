@@ -100,11 +100,11 @@ public class ArcherEnemyController : MonoBehaviour {
     private void Shoot() {
     if (alive) {
         animator.SetTrigger("Shoot");
-        GameObject arrowsC = Instantiate(arrows);
-        arrowsC.transform.position = ejectionPoint.position;
-        arrowsC.transform.LookAt(target);
+        GameObject arrow = Instantiate(arrows);
+        arrow.transform.position = ejectionPoint.position;
+        arrow.transform.LookAt(target);
         // The arrow was just aimed at the target, so the impulse of 25 goes toward it.
-        arrowsC.GetComponent<Rigidbody>().AddForce(arrowsC.transform.forward * 25, ForceMode.Impulse);
+        arrow.GetComponent<Rigidbody>().AddForce(arrow.transform.forward * 25, ForceMode.Impulse);
         }
     }
 }

@@ -1,12 +1,12 @@
 using UnityEngine;
 
 public class ArrowControl : MonoBehaviour {
-    private Rigidbody rgb;
+    private Rigidbody rb;
     public float destroyTime;
     public bool used;
     // Use this for initialization
     private void Start() {
-        rgb = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
         // The arrow is destroyed destroyTime seconds after spawning, whatever it hit.
         Invoke("Dest", destroyTime);
     }
@@ -16,14 +16,14 @@ public class ArrowControl : MonoBehaviour {
             if (collider.gameObject.CompareTag("NonInteractive")) {
                 // The collider turns solid and gravity is enabled, so the arrow drops off.
                 GetComponent<BoxCollider>().isTrigger = false;
-                rgb.velocity = Vector3.zero;
-                rgb.useGravity = true;
+                rb.velocity = Vector3.zero;
+                rb.useGravity = true;
                 used = true;
             }
             else if (collider.gameObject.CompareTag("Interactive")) {
                 GetComponent<BoxCollider>().isTrigger = false;
-                rgb.velocity = Vector3.zero;
-                rgb.isKinematic = true;
+                rb.velocity = Vector3.zero;
+                rb.isKinematic = true;
                 // Parenting makes the arrow stick and move with the target; removing the Rigidbody
                 // stops physics pulling it loose.
                 transform.parent = collider.transform;
@@ -33,8 +33,8 @@ public class ArrowControl : MonoBehaviour {
             else if (collider.gameObject.CompareTag("Enemy")) {
                 Debug.Log("EnemyGotHit");
                 GetComponent<BoxCollider>().isTrigger = false;
-                rgb.velocity = Vector3.zero;
-                rgb.isKinematic = true;
+                rb.velocity = Vector3.zero;
+                rb.isKinematic = true;
                 transform.parent = collider.transform;
                 Destroy(GetComponent<Rigidbody>());
                 if (collider.GetComponent<Damage>())
